@@ -148,10 +148,14 @@ namespace NordeNo.UI
 
         private void canvasBoard_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            // Clearing the canvas also removes all stones and step numbers, while _stones and
-            // numbers still hold them, and the axis label lists keep growing with each resize.
+            // The board is built again at the new size, with its labels following their checkboxes
+            // and every stone of the game redrawn with its step number.
             this.canvasBoard.Children.Clear();
+            xAxisLabels.Clear();
+            yAxisLabels.Clear();
             CreateBoardElements();
+            chkShowAxisLabels_Checked(sender, null);
+            _model_BoardUpdated(sender, new BoardUpdateEventArgs() { ChangedPositions = _model.GetSteps() });
         }
 
         void canvasBoard_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

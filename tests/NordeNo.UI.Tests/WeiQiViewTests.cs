@@ -145,6 +145,23 @@ namespace NordeNo.UI.Tests
         }
 
         [Fact]
+        public void AResizeKeepsTheGameOnTheBoard()
+        {
+            canvas.SetActualSize(600, 600);
+            Find<Button>("btnGo").RaiseClick();
+            Click(120, 120);
+            Click(150, 120);
+            Find<CheckBox>("chkShowAxisLabels").IsChecked = false;
+
+            canvas.SetActualSize(300, 300);
+
+            Assert.Equal(new[] { new Point(60, 60), new Point(75, 60) }, Stones().Select(Centre));
+            Assert.Equal(new[] { 60.0, 75.0 }, new[] { "1", "2" }.Select(n => (double)Labels(t => t == n).Last().GetValue(Canvas.LeftProperty)));
+            Assert.Equal(38 + 2, canvas.Children.OfType<TextBlock>().Count());
+            Assert.All(canvas.Children.OfType<TextBlock>().Take(38), l => Assert.Equal(Visibility.Collapsed, l.Visibility));
+        }
+
+        [Fact]
         public void AnUnhandledErrorIsReportedToThePage()
         {
             StringWriter page = new StringWriter();
