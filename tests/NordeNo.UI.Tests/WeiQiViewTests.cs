@@ -50,10 +50,9 @@ namespace NordeNo.UI.Tests
             return canvas.Children.OfType<TextBlock>().Where(t => text(t.Text)).ToArray();
         }
 
-        private static Point Centre(UIElement element)
+        private static Point Centre(FrameworkElement element)
         {
-            FrameworkElement framed = (FrameworkElement)element;
-            return new Point((double)element.GetValue(Canvas.LeftProperty) + framed.Width / 2, (double)element.GetValue(Canvas.TopProperty) + framed.Width / 2);
+            return new Point((double)element.GetValue(Canvas.LeftProperty) + element.Width / 2, (double)element.GetValue(Canvas.TopProperty) + element.Height / 2);
         }
 
         private static Color ColorOf(Brush brush)
@@ -84,9 +83,8 @@ namespace NordeNo.UI.Tests
                 Assert.Contains(lines, l => l.X1 == 30 && l.X2 == 570 && l.Y1 == 30 * i && l.Y2 == 30 * i);
                 Assert.Contains(lines, l => l.Y1 == 30 && l.Y2 == 570 && l.X1 == 30 * i && l.X2 == 30 * i);
             }
-            var stars = canvas.Children.OfType<Ellipse>().Select(Centre).ToArray();
-            var expected = from x in new[] { 120, 300, 480 } from y in new[] { 120, 300, 480 } select new Point(x, y);
-            Assert.Equal(expected.OrderBy(p => p.X).ThenBy(p => p.Y), stars.OrderBy(p => p.X).ThenBy(p => p.Y));
+            var stars = from x in new[] { 120, 300, 480 } from y in new[] { 120, 300, 480 } select new Point(x, y);
+            Assert.Equal(stars, canvas.Children.OfType<Ellipse>().Select(Centre));
             string[] axis = Enumerable.Range(1, 19).Select(n => n.ToString()).Concat(Enumerable.Range('A', 19).Select(c => ((char)c).ToString())).ToArray();
             Assert.Equal(axis, canvas.Children.OfType<TextBlock>().Select(t => t.Text));
         }
