@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using System.Windows.Browser;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
@@ -32,6 +31,12 @@ namespace NordeNo.UI.Tests
         private T Find<T>(string name)
         {
             return (T)root.FindName(name);
+        }
+
+        private void StartGame()
+        {
+            canvas.SetActualSize(600, 600);
+            Find<Button>("btnGo").RaiseClick();
         }
 
         private void Click(double x, double y)
@@ -92,8 +97,7 @@ namespace NordeNo.UI.Tests
         [Fact]
         public void AfterGoClicksPlaceAlternateStonesOnFreePoints()
         {
-            canvas.SetActualSize(600, 600);
-            Find<Button>("btnGo").RaiseClick();
+            StartGame();
             Click(120, 120);
             Click(155, 118);
             Click(120, 120);
@@ -120,8 +124,7 @@ namespace NordeNo.UI.Tests
         [Fact]
         public void CheckboxesHideAndShowTheirLabels()
         {
-            canvas.SetActualSize(600, 600);
-            Find<Button>("btnGo").RaiseClick();
+            StartGame();
             Click(120, 120);
             CheckBox axisLabels = Find<CheckBox>("chkShowAxisLabels");
             CheckBox stepNumbers = Find<CheckBox>("chkShowNumberLabels");
@@ -145,8 +148,7 @@ namespace NordeNo.UI.Tests
         [Fact]
         public void AResizeKeepsTheGameOnTheBoard()
         {
-            canvas.SetActualSize(600, 600);
-            Find<Button>("btnGo").RaiseClick();
+            StartGame();
             Click(120, 120);
             Click(150, 120);
             Find<CheckBox>("chkShowAxisLabels").IsChecked = false;
