@@ -50,9 +50,9 @@ namespace NordeNo.UI
             try
             {
                 string errorMsg = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
-                // Double quotes and line breaks would end or break the JavaScript string literal
-                // passed to Eval below.
-                errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", @"\n");
+                // Backslashes, double quotes and line breaks would end or break the JavaScript string
+                // literal passed to Eval below.
+                errorMsg = errorMsg.Replace(@"\", @"\\").Replace('"', '\'').Replace("\r\n", @"\n").Replace("\n", @"\n").Replace("\r", @"\n");
 
                 // Any failure while reporting is swallowed so the error path cannot raise a second
                 // unhandled exception.
