@@ -120,10 +120,7 @@ namespace NordeNo.UI
             // The turn passes only after a stone is actually placed.
             FinishTurn();
 
-            List<Position> positions;
-            var lst = new List<Position>() {step};
-            positions = lst;
-            OnBoardUpdated(positions);
+            OnBoardUpdated(new List<Position>() {step});
         }
 
         public void SetStone(Stone stone, Position pos)
