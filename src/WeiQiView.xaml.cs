@@ -160,13 +160,12 @@ namespace NordeNo.UI
 
         void canvasBoard_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            Point y = e.GetPosition(this.canvasBoard);
+            Point point = e.GetPosition(this.canvasBoard);
             // Rounds to the nearest grid intersection; with cellSize 30, a click at 44 maps to 1
             // and at 46 to 2. Points outside 1..19 are rejected by the model.
-            int x = (int)Math.Round(y.X / cellSize);
-            // The Y field of the click point is reused to hold the rounded row index.
-            y.Y = (int)Math.Round(y.Y / cellSize);
-            _controller.ClickOnBoard(new Position(x, (int)y.Y));
+            int x = (int)Math.Round(point.X / cellSize);
+            int y = (int)Math.Round(point.Y / cellSize);
+            _controller.ClickOnBoard(new Position(x, y));
         }
 
         void btnGo_Click(object sender, RoutedEventArgs e)
